@@ -7,6 +7,13 @@ namespace DBAnimTester
 {
     public partial class Form1 : System.Windows.Forms.Form
     {
+        private bool Animating;
+        private int Position;
+        private Bitmap Frame;
+        private Graphics G;
+        private SolidBrush B;
+        private SolidBrush F;
+
         public Form1()
         {
             InitializeComponent();
