@@ -142,6 +142,7 @@ namespace WelveVan {
 								,new byte[]{0,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1}
 								,System.Drawing.Drawing2D.FillMode.Alternate);
 							e.Graphics.FillPath(SBBG,GP);
+							GP.Dispose();
 						}
 					}
 				}

@@ -71,10 +71,15 @@ namespace WelveVan {
 			get {return _Items[i];}
 			set {
 				if (i < 0 || i >= _Count) throw new ArgumentOutOfRangeException("i",i,String.Format("Index {0} is out of range",i.ToString()));
-				// A null value is ignored, and the old thumbnail stays in place. Thumbnails are
+				// A null value is ignored, and the old thumbnail stays in place. Otherwise the old
+				// one is disposed, unless another cell still holds it. Thumbnails are
 				// sized to the current Width, Height, Count and Margin, so changing any of these
 				// later leaves the stored thumbnails at their old size.
-				if (value != null) _Items[i] = GetThumbnailFromImage(value);
+				if (value != null) {
+					System.Drawing.Bitmap old = _Items[i];
+					_Items[i] = GetThumbnailFromImage(value);
+					if (old != null && Array.IndexOf(_Items,old) < 0) old.Dispose();
+				}
 			}
 		}
 
@@ -242,8 +247,9 @@ namespace WelveVan {
 					// third of the way in, and the colour is solid from there.
 					cb.Positions = new float[]{0.0f,0.33f,0.66f,1.0f};
 					pgb.InterpolationColors = cb;
-					GraphicsPath gp = new GraphicsPath(pts,new byte[]{0,1,1,1});
-					g.FillPath(pgb,gp);
+					using(GraphicsPath gp = new GraphicsPath(pts,new byte[]{0,1,1,1})) {
+						g.FillPath(pgb,gp);
+					}
 				}
 			}
 		}
@@ -253,18 +259,25 @@ namespace WelveVan {
 		/// </summary>
 		public void AddFileAt(int index, string filename) {
 			if (index < 0 || index >= _Count) throw new ArgumentOutOfRangeException("index",index,String.Format("Index {0} is out of range",index.ToString()));
-			if (filename != null) _Items[index] = GetThumbnailFromFilename(filename);
+			if (filename != null) {
+				// The old thumbnail is disposed, unless another cell still holds it
+				System.Drawing.Bitmap old = _Items[index];
+				_Items[index] = GetThumbnailFromFilename(filename);
+				if (old != null && Array.IndexOf(_Items,old) < 0) old.Dispose();
+			}
 		}
 
 		/// <summary>
 		/// Shifts existing images to the right; assigns image at 0
 		/// </summary>
 		public void AddFileLeft(string filename) {
-			// The last item is overwritten without being disposed. If the filename is null, slot 0
-			// keeps pointing to the same bitmap as slot 1.
+			// The last item is disposed, unless another cell still holds it. If the filename is
+			// null, slot 0 keeps pointing to the same bitmap as slot 1.
+			System.Drawing.Bitmap dropped = _Items.Length > 0 ? _Items[_Items.Length-1] : null;
 			for (int i = _Items.Length-1; i > 0;i--) {
 				_Items[i] = _Items[i-1];
 			}
+			if (dropped != null && Array.IndexOf(_Items,dropped) < 0) dropped.Dispose();
 			AddFileAt(0,filename);
 		}
 
@@ -272,11 +285,13 @@ namespace WelveVan {
 		/// Shifts existing images to the left; assigns image at Count-1
 		/// </summary>
 		public void AddFileRight(string filename) {
-			// The first item is overwritten without being disposed. If the filename is null, the
-			// last two slots share one bitmap.
+			// The first item is disposed, unless another cell still holds it. If the filename is
+			// null, the last two slots share one bitmap.
+			System.Drawing.Bitmap dropped = _Items.Length > 0 ? _Items[0] : null;
 			for (int i = 0; i < _Items.Length-1;i++) {
 				_Items[i] = _Items[i+1];
 			}
+			if (dropped != null && Array.IndexOf(_Items,dropped) < 0) dropped.Dispose();
 			AddFileAt(_Items.Length-1,filename);
 		}
 
@@ -285,9 +300,10 @@ namespace WelveVan {
 		/// Fetches the thumbnails from a file
 		/// </summary>
 		private System.Drawing.Bitmap GetThumbnailFromFilename(string filename) {
-			System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(filename);
-			if (bmp != null) return GetThumbnailFromImage(bmp);
-			else return null;
+			using(System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(filename)) {
+				if (bmp != null) return GetThumbnailFromImage(bmp);
+				else return null;
+			}
 		}
 		
 		/// <summary>
