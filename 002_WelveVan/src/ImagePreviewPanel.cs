@@ -78,7 +78,7 @@ namespace WelveVan {
 				if (value != null) {
 					System.Drawing.Bitmap old = _Items[i];
 					_Items[i] = GetThumbnailFromImage(value);
-					if (old != null && Array.IndexOf(_Items,old) < 0) old.Dispose();
+					DisposeUnlessHeld(old);
 				}
 			}
 		}
@@ -263,7 +263,7 @@ namespace WelveVan {
 				// The old thumbnail is disposed, unless another cell still holds it
 				System.Drawing.Bitmap old = _Items[index];
 				_Items[index] = GetThumbnailFromFilename(filename);
-				if (old != null && Array.IndexOf(_Items,old) < 0) old.Dispose();
+				DisposeUnlessHeld(old);
 			}
 		}
 
@@ -277,7 +277,7 @@ namespace WelveVan {
 			for (int i = _Items.Length-1; i > 0;i--) {
 				_Items[i] = _Items[i-1];
 			}
-			if (dropped != null && Array.IndexOf(_Items,dropped) < 0) dropped.Dispose();
+			DisposeUnlessHeld(dropped);
 			AddFileAt(0,filename);
 		}
 
@@ -291,10 +291,17 @@ namespace WelveVan {
 			for (int i = 0; i < _Items.Length-1;i++) {
 				_Items[i] = _Items[i+1];
 			}
-			if (dropped != null && Array.IndexOf(_Items,dropped) < 0) dropped.Dispose();
+			DisposeUnlessHeld(dropped);
 			AddFileAt(_Items.Length-1,filename);
 		}
 
+
+		/// <summary>
+		/// Disposes a thumbnail that has left its cell, unless another cell still holds it
+		/// </summary>
+		private void DisposeUnlessHeld(System.Drawing.Bitmap bitmap) {
+			if (bitmap != null && Array.IndexOf(_Items,bitmap) < 0) bitmap.Dispose();
+		}
 
 		/// <summary>
 		/// Fetches the thumbnails from a file
