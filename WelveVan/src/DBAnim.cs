@@ -86,14 +86,11 @@ namespace WelveVan {
 			}
 			else {
 				// Draw nothing; just a background-colored rectangle
-				using(SolidBrush SBFG = new SolidBrush(BackColor)) {
+				using(SolidBrush SBBG = new SolidBrush(BackColor)) {
 
-					// The names are swapped: SBFG is filled with BackColor and SBBG with
-					// ForeColor, so the rectangle fill uses the background color and the cross
-					// uses the foreground color.
-					using(SolidBrush SBBG = new SolidBrush(ForeColor)) {
+					using(SolidBrush SBFG = new SolidBrush(ForeColor)) {
 
-						e.Graphics.FillRectangle(SBFG,0,0,Width,Height);
+						e.Graphics.FillRectangle(SBBG,0,0,Width,Height);
 
 						if (_Style == DBAnimUnsetStyle.Cross) {
 							// Draw an X
@@ -141,7 +138,7 @@ namespace WelveVan {
 																						  new Point(x0,y0)}
 								,new byte[]{0,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1}
 								,System.Drawing.Drawing2D.FillMode.Alternate);
-							e.Graphics.FillPath(SBBG,GP);
+							e.Graphics.FillPath(SBFG,GP);
 							GP.Dispose();
 						}
 					}
