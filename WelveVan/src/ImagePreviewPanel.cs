@@ -26,7 +26,7 @@ namespace WelveVan {
 			// Count and the item array must stay the same length, because the indexer and OnPaint
 			// index _Items up to _Count. Every assignment to _Count here and in the Count setter
 			// replaces the array.
-			_Items = new System.Drawing.Bitmap[3];
+			_Items = new System.Drawing.Bitmap[_Count];
 
 			_Highlight = true;
 			_Border = false;
@@ -324,23 +324,23 @@ namespace WelveVan {
 			// uses the tighter axis, so the aspect ratio is kept.
 			int width = Width / _Count - 2 * _Margin;
 			int height = Height - 2 * _Margin;
-			double scale = Math.Min((double) width / (double) image.Width, (double) height / (double) image.Height);
+			double scale = Math.Min((double) width / image.Width, (double) height / image.Height);
 			
-			int width2 = (int) (((double) image.Width * scale));
-			int height2 = (int) (((double) image.Height * scale));
+			int thumbnailWidth = (int) (image.Width * scale);
+			int thumbnailHeight = (int) (image.Height * scale);
 			// A tiny source image, or a margin that eats the whole cell, can produce a zero or
 			// negative size, and the Bitmap constructor throws on that.
-			System.Drawing.Bitmap result2 = new System.Drawing.Bitmap(width2,height2);
+			System.Drawing.Bitmap thumbnail = new System.Drawing.Bitmap(thumbnailWidth,thumbnailHeight);
 
-			using(Graphics g = Graphics.FromImage(result2)) {
+			using(Graphics g = Graphics.FromImage(thumbnail)) {
 				g.DrawImage(image,
-							new Rectangle(0,0,width2,height2),
+							new Rectangle(0,0,thumbnailWidth,thumbnailHeight),
 							0,0,
 							image.Width, image.Height,
 							GraphicsUnit.Pixel);
 			}
 
-			return result2;
+			return thumbnail;
 		}
 
 
