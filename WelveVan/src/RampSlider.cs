@@ -166,13 +166,13 @@ namespace WelveVan {
 			// How many samples?
 			int samples = _Max - _Min + 1;
 			// How wide is each sample?
-			int width = Math.Max(1,(int) ((double) Width / (double) samples));
+			int width = Math.Max(1,(int) ((double) Width / samples));
 			// There is one bar per whole number from Min to Max. Each bar's x position is computed
 			// from the full width, so rounding errors do not add up across the bars. If Max is
 			// below Min, samples is zero or negative and no bars are drawn.
 			for (int i = 0; i < samples; i ++) {
-				int x = (int) ((double) i * (double) Width / samples);
-				int y = max_height - (int) (max_height * ((double) (i+1) / ((double)samples)));
+				int x = (int) ((double) i * Width / samples);
+				int y = max_height - (int) (max_height * ((double) (i+1) / samples));
 				int h = Height - y;
 
 				// If the sample is <= value, foreground brush
@@ -187,7 +187,7 @@ namespace WelveVan {
 			if (width >= 3)	{
 				// For each sample, draw the background-colored line separating
 				for (int i = 1; i < samples; i ++) {
-					int x = (int) ((double) i * (double) Width / samples);
+					int x = (int) ((double) i * Width / samples);
 					pe.Graphics.DrawLine(BGPen,x,0,x,Height);
 				}
 			}
@@ -220,7 +220,7 @@ namespace WelveVan {
 		private void RampSlider_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
 			if (_MouseIsDown) {
 				// Translate drag to value
-				_Value = _Min + (int)(((double) e.X * (double) (_Max - _Min + 1)) / (double) (this.Width));
+				_Value = _Min + (int)(((double) e.X * (_Max - _Min + 1)) / this.Width);
 				_Value = Math.Min(_Value,_Max);
 				_Value = Math.Max(_Value,_Min);
 				UpdateDisplay();
